@@ -7,7 +7,6 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using System.Windows.Resources;
 using Microsoft.Phone.Marketplace;
 
 namespace Sweetheart

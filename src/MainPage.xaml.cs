@@ -128,9 +128,14 @@ namespace Sweetheart
 
         void pnct_Completed(object sender, PhoneNumberResult e)
         {
-            // A cancelled or empty pick leaves the stored number and the pending flags unchanged.
+            // A cancelled or empty pick leaves the stored number unchanged and drops the pending
+            // action.
             if (e.PhoneNumber == null || e.PhoneNumber.Length < 1)
+            {
+                SMS = false;
+                Call = false;
                 return;
+            }
 
             App.Number = e.PhoneNumber;
 

@@ -129,6 +129,8 @@ namespace Sweetheart
                 }
                 
                 lpThemes.SelectedIndex = 0;
+                // stored before InitPush, which may post the theme at once
+                App.Theme = 0;
                 if (App.AllowPush)
                 {
                     InitPush();
