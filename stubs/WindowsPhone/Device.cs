@@ -19,8 +19,8 @@ namespace WindowsPhone
     public static class Device
     {
         static readonly object gate = new object();
-        static Queue<string> lines;
-        static Queue<Action> work;
+        static Queue<string> lines = new Queue<string>();
+        static Queue<Action> work = new Queue<Action>();
         static bool ended;
         static int outstanding;
 

@@ -37,14 +37,12 @@ namespace System.Windows
         internal static Stream GetResource(Uri uri)
         {
             string path = uri.OriginalString.TrimStart('/');
-            Assembly assembly = Current.GetType().Assembly;
             int component = path.IndexOf(";component/");
-            if (component >= 0)
+            if (component < 0)
             {
-                assembly = Assembly.Load(path.Substring(0, component));
-                path = path.Substring(component + ";component/".Length);
+                return Current.GetType().Assembly.GetManifestResourceStream(path);
             }
-            return assembly.GetManifestResourceStream(path);
+            return Assembly.Load(path.Substring(0, component)).GetManifestResourceStream(path.Substring(component + ";component/".Length));
         }
 
         /// <summary>Raises UnhandledException; true when a handler marked it handled.</summary>
