@@ -170,7 +170,7 @@ namespace WindowsPhone
                 action();
                 return true;
             }
-            catch (Exception e) when (Application.Current?.Handle(e) == true)
+            catch (Exception) when (Application.Current?.Handle() == true)
             {
                 return true;
             }

@@ -60,7 +60,7 @@ namespace Microsoft.Phone.Shell
 
 namespace Microsoft.Phone.Tasks
 {
-    public enum TaskResult { None, OK, Cancel }
+    public enum TaskResult { OK, Cancel }
 
     public class TaskEventArgs : EventArgs
     {
@@ -183,10 +183,6 @@ namespace Microsoft.Phone.Info
         /// <summary>DeviceUniqueId: 20 bytes, the SHA-1 of the machine's name.</summary>
         public static object GetValue(string propertyName)
         {
-            if (propertyName != "DeviceUniqueId")
-            {
-                throw new ArgumentOutOfRangeException(nameof(propertyName));
-            }
             return SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName));
         }
     }
