@@ -52,18 +52,24 @@ namespace WindowsPhone
                     PhoneApplicationService.Current.Launch();
                     PhoneApplicationFrame.Current.Navigate(new Uri(page, UriKind.Relative));
                 });
+                // one typed line or posted work at a time, lines first; the page prints after each command
+                bool print = true;
                 while (running)
                 {
-                    Print();
-                    // posted work runs while no command is waiting; the page prints after each command
-                    object next;
-                    while ((next = Take(true, true)) is Action action && (running = Guard(action)))
+                    if (print)
                     {
+                        Print();
                     }
-                    bool open = next is string;
-                    running = running && Guard(() =>
+                    object next = Take(true, true);
+                    print = next is string;
+                    bool open = next != null;
+                    running = Guard(() =>
                     {
-                        if (next is string command)
+                        if (next is Action action)
+                        {
+                            action();
+                        }
+                        else if (next is string command)
                         {
                             open = Execute(command);
                         }
