@@ -255,7 +255,7 @@ namespace Sweetheart
 
             InitializeComponent();
             InitializePhoneApplication();
-            TiltEffect.SetIsTiltEnabled((App.Current as App).RootFrame, true);
+            TiltEffect.SetIsTiltEnabled(RootFrame, true);
             Load();
             if (_Name.Length<1)
             {

@@ -401,10 +401,9 @@ namespace Sweetheart
                 MessageBox.Show(lang.AppResources.msg_iderror);
                 return;
             }
-            string channelName = App.ChannelName;
             Collection<Uri> tileImages = new Collection<Uri>();
             tileImages.Add(new Uri("http://sweetheart.syvarel.example/i/" + App.ID + ".png"));
-            Push _push = new Push(channelName, tileImages);
+            Push _push = new Push(App.ChannelName, tileImages);
             _push.ChannelUriUpdated += p_ChannelUriUpdated;
             _push.BindChannel();
             if (App.PushUri.Length > 0)
